@@ -1,0 +1,12 @@
+using System;
+using System.Web;
+
+namespace NestedChkBox
+{
+    public class Global : System.Web.HttpApplication
+    {
+        protected void Application_Start(object sender, EventArgs e)
+        {
+        }
+    }
+}
