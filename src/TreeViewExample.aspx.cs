@@ -41,8 +41,7 @@ namespace NestedChkBox
             json = File.ReadAllText(filePath);
             // Expects a JSON array of flat row objects with ID, Name and ParentID fields that
             // BuildTree reads.
-            DataTable dataTable = (DataTable)JsonConvert.DeserializeObject(json, (typeof(DataTable)));
-            return dataTable;
+            return JsonConvert.DeserializeObject<DataTable>(json);
         }
 
         public DataTable GetTreeData()
